@@ -40,8 +40,8 @@ public class GamePlayHandler : MonoBehaviour {
     public Image[] timeLimit;
 
     /// <summary>
-    /// These static flags keep their values across scene reloads, which is why Start resets three
-    /// of them on every load.
+    /// These static flags keep their values across scene reloads, which is why Start resets all
+    /// four of them on every load.
     /// </summary>
     public static bool timeAds=false;
     public static bool timepasue = false;
@@ -68,6 +68,7 @@ public class GamePlayHandler : MonoBehaviour {
         firstTime = false;
         timeAds = false;
         timecycle = false;
+        timepasue = false;
         loading.SetActive(false);
         // slowMotion[1] is the "enable" button and slowMotion[0] the "disable" one; the pair is
         // toggled as a unit by SlowMotionGameON/OFF.
@@ -130,9 +131,9 @@ public class GamePlayHandler : MonoBehaviour {
             RCC_Settings.instance.useAccelerometerForSteering = true;
         }
 
-        // The "Music" key switches the click source and "Sound" switches the game audio, which is
-        // the opposite of how MainMenuHandler maps the two keys; both default to on.
-        if (PlayerPrefs.GetInt("Music",1) == 1)
+        // The "Sound" key switches the click source and "Music" switches the game audio, as in
+        // MainMenuHandler; both default to on.
+        if (PlayerPrefs.GetInt("Sound",1) == 1)
         {
             click.GetComponent<AudioSource>().enabled = true;
         }
@@ -140,7 +141,7 @@ public class GamePlayHandler : MonoBehaviour {
         {
             click.GetComponent<AudioSource>().enabled = false;
         }
-        if (PlayerPrefs.GetInt("Sound",1) == 1)
+        if (PlayerPrefs.GetInt("Music",1) == 1)
         {
             gameAudio.GetComponent<AudioSource>().enabled = true;
         }
@@ -154,9 +155,9 @@ public class GamePlayHandler : MonoBehaviour {
 
     void Update()
     {
-        // GetKey stays true for as long as the key is held, so PauseMethod runs, and the click
-        // plays, on every frame of the hold.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only in the frame the key goes down, so one press pauses, and
+        // clicks, once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             PauseMethod();
             
@@ -197,16 +198,15 @@ public class GamePlayHandler : MonoBehaviour {
     public void NextLevel()
     {
 
-        // Levels run from 0 to 9. Below the cap, the next level becomes both the unlock mark and
-        // the current level, which sets UnLockLevelNO to LevelNO+1 even when that is lower than
-        // before.
+        // Levels run from 0 to 9. Below the cap, the next level becomes the current level, and the
+        // unlock mark when it is higher, so the mark only ever rises.
         if (PlayerPrefs.GetInt("UnLockLevelNO") < 9)
         {
             int a = PlayerPrefs.GetInt("LevelNO");
             a += 1;
-            PlayerPrefs.SetInt("UnLockLevelNO", a);
-            int b = PlayerPrefs.GetInt("UnLockLevelNO");
-            PlayerPrefs.SetInt("LevelNO", b);
+            if (a > PlayerPrefs.GetInt("UnLockLevelNO"))
+                PlayerPrefs.SetInt("UnLockLevelNO", a);
+            PlayerPrefs.SetInt("LevelNO", a);
 
         }
         else if (PlayerPrefs.GetInt("UnLockLevelNO") >= 9)
@@ -450,7 +450,7 @@ public class GamePlayHandler : MonoBehaviour {
     {
 
         // Each twoTime or threeTime count hides one more icon; the counter goes back to 0 after
-        // the final icon (2 for two-time, 3 for three-time).
+        // the final icon (2 for two-time, 3 for three-time) of both sets.
         if (Data.twoTime == 1)
         {
             twoTimeiconA[0].SetActive(false);
@@ -458,7 +458,6 @@ public class GamePlayHandler : MonoBehaviour {
         if (Data.twoTime == 2)
         {
             twoTimeiconA[1].SetActive(false);
-            Data.twoTime = 0;
         }
         if (Data.threeTime == 1)
         {
@@ -471,14 +470,11 @@ public class GamePlayHandler : MonoBehaviour {
         if (Data.threeTime == 3)
         {
             threeTimeiconA[2].SetActive(false);
-            Data.threeTime = 0;
         }
 
 
 
-        // The B set mirrors the A set. It reads twoTime and threeTime again after the A block may
-        // have reset them, so the last B icon is hidden only when its A twin did not reset the
-        // counter first.
+        // The B set mirrors the A set, and resets the counters after its final icon.
         if (Data.twoTime == 1)
         {
             twoTimeiconB[0].SetActive(false);

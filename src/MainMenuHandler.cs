@@ -189,8 +189,8 @@ public class MainMenuHandler : MonoBehaviour {
 
         }
         // Pressing back offers a rating until the player has rated, and after that it offers to
-        // exit.
-        if (Input.GetKey(KeyCode.Escape))
+        // exit; GetKeyDown makes one press act, and click, once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (PlayerPrefs.GetInt("RateUs") != 1)
             {
@@ -364,8 +364,8 @@ public class MainMenuHandler : MonoBehaviour {
 
         // The affordability check uses nXb's price, but the deduction uses the "VehicleGroup"
         // price; both match only while browsing has synced the two. A missing TotalCoin counts as
-        // 200 here and 0 in the deduction.
-        if (PlayerPrefs.GetInt("TotalCoin", 200) >= vehiclePrice[nXb])
+        // 0 in both.
+        if (PlayerPrefs.GetInt("TotalCoin") >= vehiclePrice[nXb])
         {
 
             PlayerPrefs.SetInt("PurchasedVehicle" + nXb, 1);
@@ -517,9 +517,8 @@ public class MainMenuHandler : MonoBehaviour {
         for (int i = 0; i < storeAdBuyPanel.Length; i++)
         {
             storeAdBuyPanel[i].SetActive(false);
-            // The click plays once for each panel, not once per call.
-            sound.PlayOneShot(clickSound);
         }
+        sound.PlayOneShot(clickSound);
     }
 
     public void StoreAdsAndBuyPanelMethod(int index)

@@ -131,7 +131,8 @@ namespace UnityEngine
     {
         internal static KeyCode held;
 
-        public static bool GetKey(KeyCode key) { return held == key; }
+        // Keys are held for one frame (PlayerLoop.Press), the frame that they go down in.
+        public static bool GetKeyDown(KeyCode key) { return held == key; }
     }
 
     public static class Debug
