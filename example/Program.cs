@@ -55,7 +55,7 @@ public static class Program
             Console.WriteLine("No object " + name);
             return;
         }
-        PlayerLoop.Touch(obj, GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>());
+        PlayerLoop.Touch(obj);
         PlayerLoop.Frame();
     }
 

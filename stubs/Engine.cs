@@ -281,10 +281,11 @@ namespace UnityEngine
             Input.held = KeyCode.None;
         }
 
-        // The physics engine's contact: other enters the trigger of obj.
-        public static void Touch(GameObject obj, Collider other)
+        // The physics engine's contact: the Player's collider enters the trigger of obj.
+        public static void Touch(GameObject obj)
         {
-            foreach (MonoBehaviour b in obj.components.OfType<MonoBehaviour>().ToList()) Call(b, "OnTriggerEnter", other);
+            Collider player = GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>();
+            foreach (MonoBehaviour b in obj.components.OfType<MonoBehaviour>().ToList()) Call(b, "OnTriggerEnter", player);
         }
 
         public static void Call(Component target, string method, params object[] args)

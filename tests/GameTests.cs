@@ -48,7 +48,7 @@ public class GameTests
     {
         for (int i = 1; i <= 3; i++)
         {
-            PlayerLoop.Touch(GameObject.Find("Ball" + i), GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>());
+            PlayerLoop.Touch(GameObject.Find("Ball" + i));
             PlayerLoop.Frame();
         }
     }
