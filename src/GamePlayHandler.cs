@@ -69,6 +69,9 @@ public class GamePlayHandler : MonoBehaviour {
         timeAds = false;
         timecycle = false;
         timepasue = false;
+        // timeScale outlives the scene too, so a level restarted in slow motion starts at full speed,
+        // as the slow-motion buttons below show.
+        Time.timeScale = 1;
         loading.SetActive(false);
         // slowMotion[1] is the "enable" button and slowMotion[0] the "disable" one; the pair is
         // toggled as a unit by SlowMotionGameON/OFF.

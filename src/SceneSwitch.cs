@@ -12,7 +12,7 @@ public class SceneSwitch : MonoBehaviour {
 	}
 	void Switch()
 	{
-		Application.LoadLevel(1);
+		Application.LoadLevel(scene);
 	}
 	// Update is called once per frame
 	void Update () {

@@ -67,6 +67,9 @@ public class GameTests
         Assert.Equal("Splash", PlayerLoop.sceneName);
         PlayerLoop.Run(0.12);
         Assert.Equal("MainMenu", PlayerLoop.sceneName);
+        Load<SceneSwitch>(0).scene = 2;
+        PlayerLoop.Run(3.02);
+        Assert.Equal("GamePlay", PlayerLoop.sceneName);
     }
 
     [Fact]
@@ -394,6 +397,9 @@ public class GameTests
         Tap(game.SlowMotionGameOFF);
         Assert.Equal(1, Time.timeScale);
         Assert.True(!Shown("SlowMotionOffButton") && Shown("SlowMotionOnButton"));
+        Tap(game.SlowMotionGameON);
+        Tap(game.GameRestartMethod);
+        Assert.True(Time.timeScale == 1 && Shown("SlowMotionOnButton"));
     }
 
     [Fact]
