@@ -287,7 +287,7 @@ public class GamePlayHandler : MonoBehaviour {
                 timeExtentionPanel.SetActive(false);
                 retrySpawn.SetActive(false);
                 pausePanel.SetActive(false);
-                MonoBehaviour.print("afterAd");
+                print("afterAd");
             }
 
 
@@ -304,7 +304,7 @@ public class GamePlayHandler : MonoBehaviour {
                     pausePanel.SetActive(false);
                     gameOverPanel.SetActive(false);
                     timecycle = true;
-                    MonoBehaviour.print("scorefail");
+                    print("scorefail");
                 }
                 if (TimerScript.totalTime <= 1)
                 {
@@ -312,7 +312,7 @@ public class GamePlayHandler : MonoBehaviour {
                     pausePanel.SetActive(false);
                     gameOverPanel.SetActive(false);
                     timecycle = true;
-                    MonoBehaviour.print("timeoverFail");
+                    print("timeoverFail");
                 }
             }
         

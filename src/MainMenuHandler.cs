@@ -507,7 +507,7 @@ public class MainMenuHandler : MonoBehaviour {
                 inAppScript.BuyProductID(MyIAPManager.purchaseIDController[4].purchaseID, 0);
                 break;
             default:
-                MonoBehaviour.print("Default case");
+                print("Default case");
                 break;
         }
         sound.PlayOneShot(clickSound);
