@@ -205,11 +205,10 @@ public class GamePlayHandler : MonoBehaviour {
         // unlock mark when it is higher, so the mark only ever rises.
         if (PlayerPrefs.GetInt("UnLockLevelNO") < 9)
         {
-            int a = PlayerPrefs.GetInt("LevelNO");
-            a += 1;
-            if (a > PlayerPrefs.GetInt("UnLockLevelNO"))
-                PlayerPrefs.SetInt("UnLockLevelNO", a);
-            PlayerPrefs.SetInt("LevelNO", a);
+            int nextLevel = PlayerPrefs.GetInt("LevelNO") + 1;
+            if (nextLevel > PlayerPrefs.GetInt("UnLockLevelNO"))
+                PlayerPrefs.SetInt("UnLockLevelNO", nextLevel);
+            PlayerPrefs.SetInt("LevelNO", nextLevel);
 
         }
         else if (PlayerPrefs.GetInt("UnLockLevelNO") >= 9)
@@ -222,8 +221,7 @@ public class GamePlayHandler : MonoBehaviour {
             }
             else
             {
-                int a = PlayerPrefs.GetInt("LevelNO") + 1;
-                PlayerPrefs.SetInt("LevelNO", a);
+                PlayerPrefs.SetInt("LevelNO", PlayerPrefs.GetInt("LevelNO") + 1);
             }
             PlayerPrefs.SetInt("UnLockLevelNO", 9);
         }

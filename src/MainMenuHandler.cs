@@ -369,9 +369,7 @@ public class MainMenuHandler : MonoBehaviour {
         {
 
             PlayerPrefs.SetInt("PurchasedVehicle" + nXb, 1);
-            int a = PlayerPrefs.GetInt("TotalCoin");
-            a -= vehiclePrice[PlayerPrefs.GetInt("VehicleGroup")];
-            PlayerPrefs.SetInt("TotalCoin", a);
+            PlayerPrefs.SetInt("TotalCoin", PlayerPrefs.GetInt("TotalCoin") - vehiclePrice[PlayerPrefs.GetInt("VehicleGroup")]);
             cointxt.text = PlayerPrefs.GetInt("TotalCoin").ToString();
 
         }
