@@ -55,10 +55,10 @@ public class MainMenuHandler : MonoBehaviour {
     public Text[] watchVideoTxt;
 
     /// <summary>
-    /// nXb is the vehicle index being browsed. It starts at 0 on every menu load, so it can differ
+    /// The index of the vehicle being browsed. It starts at 0 on every menu load, so it can differ
     /// from the saved "VehicleGroup".
     /// </summary>
-    private int nXb;
+    private int vehicleIndex;
 
     void Awake()
     {
@@ -78,7 +78,7 @@ public class MainMenuHandler : MonoBehaviour {
         leftButton.SetActive(false);
         // Vehicle 0 is treated as always owned, and Update repeats this every frame after
         // SelectedVehicle.
-        if (nXb == 0)
+        if (vehicleIndex == 0)
         {
             buyButton.SetActive(false);
             nextButton.SetActive(true);
@@ -177,10 +177,10 @@ public class MainMenuHandler : MonoBehaviour {
         menucointxt.text = PlayerPrefs.GetInt("TotalCoin").ToString();
         cointxt.text =PlayerPrefs.GetInt("TotalCoin").ToString();
         storecointxt.text = PlayerPrefs.GetInt("TotalCoin").ToString();
-        // The price shown is the one for the saved "VehicleGroup", which matches nXb only after a
-        // left or right press.
+        // The price shown is the one for the saved "VehicleGroup", which matches vehicleIndex only
+        // after a left or right press.
         displayPricetxt.text = vehiclePrice[PlayerPrefs.GetInt("VehicleGroup")].ToString();
-        if (nXb == 0)
+        if (vehicleIndex == 0)
         {
             buyButton.SetActive(false);
             nextButton.SetActive(true);
@@ -302,12 +302,12 @@ public class MainMenuHandler : MonoBehaviour {
     public void VehicleSwitchRightButtonMethod()
     {
         // There are no bounds checks here. The arrow buttons are hidden at the ends, 0 and 4, so
-        // that nXb stays within vehicleGroup.
-        nXb++;
+        // that vehicleIndex stays within vehicleGroup.
+        vehicleIndex++;
 
         for (int i = 0; i < vehicleGroup.Length; i++)
         {
-            if (i == nXb)
+            if (i == vehicleIndex)
             {
                 vehicleGroup[i].SetActive(true);
                 PlayerPrefs.SetInt("VehicleGroup", i);
@@ -318,7 +318,7 @@ public class MainMenuHandler : MonoBehaviour {
             {
                 vehicleGroup[i].SetActive(false);
             }
-            if (nXb == 4)
+            if (vehicleIndex == 4)
             {
 
                 rightButton.SetActive(false);
@@ -332,10 +332,10 @@ public class MainMenuHandler : MonoBehaviour {
 
     public void VehicleSwitchLeftButtonMethod()
     {
-        nXb--;
+        vehicleIndex--;
         for (int i = 0; i < vehicleGroup.Length; i++)
         {
-            if (i == nXb)
+            if (i == vehicleIndex)
             {
                 vehicleGroup[i].SetActive(true);
                 PlayerPrefs.SetInt("VehicleGroup", i);
@@ -347,7 +347,7 @@ public class MainMenuHandler : MonoBehaviour {
             {
                 vehicleGroup[i].SetActive(false);
             }
-            if (nXb == 0)
+            if (vehicleIndex == 0)
             {
 
 
@@ -362,13 +362,13 @@ public class MainMenuHandler : MonoBehaviour {
     public void BuyMethod()
     {
 
-        // The affordability check uses nXb's price, but the deduction uses the "VehicleGroup"
-        // price; both match only while browsing has synced the two. A missing TotalCoin counts as
-        // 0 in both.
-        if (PlayerPrefs.GetInt("TotalCoin") >= vehiclePrice[nXb])
+        // The affordability check uses vehicleIndex's price, but the deduction uses the
+        // "VehicleGroup" price; both match only while browsing has synced the two. A missing
+        // TotalCoin counts as 0 in both.
+        if (PlayerPrefs.GetInt("TotalCoin") >= vehiclePrice[vehicleIndex])
         {
 
-            PlayerPrefs.SetInt("PurchasedVehicle" + nXb, 1);
+            PlayerPrefs.SetInt("PurchasedVehicle" + vehicleIndex, 1);
             PlayerPrefs.SetInt("TotalCoin", PlayerPrefs.GetInt("TotalCoin") - vehiclePrice[PlayerPrefs.GetInt("VehicleGroup")]);
             cointxt.text = PlayerPrefs.GetInt("TotalCoin").ToString();
 
@@ -390,7 +390,7 @@ public class MainMenuHandler : MonoBehaviour {
     {
         // Ownership is stored per vehicle under "PurchasedVehicle" plus its index, and an absent
         // key means not owned.
-        if (PlayerPrefs.GetInt("PurchasedVehicle" + nXb) == 1)
+        if (PlayerPrefs.GetInt("PurchasedVehicle" + vehicleIndex) == 1)
         {
 
             buyButton.SetActive(false);
