@@ -94,7 +94,7 @@ public static class Scenes
         game.CurrentLevel = Many("LevelTitle", 10);
         game.LevelPos = Many("LevelStart", 10);
         game.CheckPointPos = Many("CheckPoint", 10, false);
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < game.LevelPos.Length; i++)
         {
             game.LevelPos[i].transform.position = new Vector3(100 * i, 0, 0);
             game.CheckPointPos[i].transform.position = new Vector3(100 * i + 50, 0, 0);
